@@ -173,7 +173,7 @@ namespace HashCalculator
             this.File2.IsEnabled = !isBusy;
             this.File2Browse.IsEnabled = !isBusy;
             this.GenerateHash.IsEnabled = !isBusy;
-            this.Results.State = isBusy ? ResultsDisplay.ResultsState.Calculating : ResultsDisplay.ResultsState.InputNeeded;
+            this.Results.State = isBusy ? ResultsDisplay.ResultsState.Processing : ResultsDisplay.ResultsState.InputNeeded;
             this.CalculateProgressBar.Visibility = isBusy ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             // The progress bar and the hash grid share one cell and only one is visible at a time.
             // Hidden, unlike Collapsed, keeps the space reserved, so the layout does not jump.

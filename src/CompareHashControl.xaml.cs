@@ -202,7 +202,7 @@ namespace HashCalculator
             this.CalculatedHashLabel.Content = isBusy ? string.Empty : "_Calculated Hash:";
             this.CalculatedHash.Visibility = isBusy ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Visible;
             this.CalculateProgressBar.Visibility = isBusy ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
-            this.Results.State = isBusy ? ResultsDisplay.ResultsState.Calculating : ResultsDisplay.ResultsState.InputNeeded;
+            this.Results.State = isBusy ? ResultsDisplay.ResultsState.Processing : ResultsDisplay.ResultsState.InputNeeded;
             this.SourceLabel.IsEnabled = !isBusy;
             this.HashLabel.IsEnabled = !isBusy;
             this.FunctionLabel.IsEnabled = !isBusy;
