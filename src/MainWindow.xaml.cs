@@ -8,7 +8,7 @@ namespace HashCalculator
 	public partial class MainWindow : Window
 	{
 		/// <summary>
-		/// Only the Generate Hash tab has content.
+		/// Each tab holds the control for one of the program's jobs.
 		/// </summary>
 		public MainWindow()
 		{
