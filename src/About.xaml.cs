@@ -31,14 +31,17 @@ namespace HashCalculator
         /// <summary>
         /// The URL goes straight to Process.Start as the file name. On .NET Framework,
         /// UseShellExecute defaults to true, so the system's default handler for the link opens it.
-        /// EnableRaisingEvents is off, so no Exited event is raised.
+        /// EnableRaisingEvents is off, so no Exited event is raised. The Process is disposed once
+        /// started, which releases its handle and leaves the opened program running.
         /// </summary>
         private void website_Click(object sender, RoutedEventArgs e)
         {
-            Process p = new Process();
-            p.EnableRaisingEvents = false;
-            p.StartInfo.FileName = HashCalculator.Properties.Resources.WebsiteURL;
-            p.Start();
+            using (Process p = new Process())
+            {
+                p.EnableRaisingEvents = false;
+                p.StartInfo.FileName = HashCalculator.Properties.Resources.WebsiteURL;
+                p.Start();
+            }
         }
 
         private void Details_Click(object sender, RoutedEventArgs e)

@@ -156,9 +156,10 @@ namespace HashCalculator
         /// <returns>Returns a hash value for the stream.</returns>
         private byte[] CalculateHash(System.IO.Stream source)
         {
-            // A new HashAlgorithm is created on every call, so an Algorithm instance keeps no
-            // hashing state between calls and can be handed to a background thread.
-            return CreateAlgorithm(this.Type).ComputeHash(source);
+            // A new HashAlgorithm is created on every call and disposed after it, so an Algorithm
+            // instance keeps no hashing state between calls and can be handed to a background thread.
+            using (HashAlgorithm algorithm = CreateAlgorithm(this.Type))
+                return algorithm.ComputeHash(source);
         }
         /// <summary>
         /// Creates the specified hash algorithm.
