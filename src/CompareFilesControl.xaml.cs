@@ -104,10 +104,9 @@ namespace HashCalculator
             Algorithm algorithm = Algorithm.CreateMD5Algorithm();
             string hash1 = string.Empty;
             string hash2 = string.Empty;
-            bool areEqual = false;
             // Files count as identical when their MD5 digests match; the bytes themselves are
             // never compared. Choosing the same path twice gives two equal hashes and a pass.
-            areEqual = algorithm.CompareFiles(args.File1Path, args.File2Path, out hash1, out hash2);
+            bool areEqual = algorithm.CompareFiles(args.File1Path, args.File2Path, out hash1, out hash2);
             e.Result = new FileComparisonResults(hash1, hash2, areEqual);
         }
 
